@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class FixRotateCharacter : MonoBehaviour {
+
+
+	SkinnedMeshRenderer _renderer;
+	float x_initial_position;
+	float y_rotate = -1;
+
+	/// <summary>
+	/// The skinned mesh stays hidden until the first x movement decides its facing.
+	/// </summary>
+	void Awake()
+	{
+		_renderer = GetComponent<SkinnedMeshRenderer>();
+		_renderer.enabled = false;
+
+		x_initial_position = transform.position.x;
+	}
+
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		// -1 means undecided; lower x picks 0, higher x 180, then it is applied every frame.
+		if(y_rotate != -1){
+			transform.eulerAngles = new Vector3(-90, y_rotate, 0);
+		}
+		else{
+			if(x_initial_position != transform.position.x)
+			{
+				if(x_initial_position > transform.position.x)
+				{
+					y_rotate = 0f;				
+				}
+				else
+				{
+					y_rotate = 180f;						
+				}
+		
+				_renderer.enabled = true;
+			}
+		}
+	}
+
+}
