@@ -13,7 +13,7 @@ public class AssetBundleAdapter : Singletone<AssetBundleAdapter>
 
     public void ChangeCharacterPrefab(int charIndex, AssetBundle bundle, string assetName)
     {
-        
+        UFE.config.characters[charIndex].characterPrefab = bundle.LoadAsset(assetName) as GameObject;
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ public class AssetBundleAdapter : Singletone<AssetBundleAdapter>
     }
     public void ChangePortraitFromVistaDetallada(Card c)
     {
-        Singletone<VistaDetallada>.instance.mostrarVistaDetallada(c);
+        Singletone<CardConstructorManager>.instance.mostrarVistaDetallada(c);
     }
     public void ChangePortraitDailyEvent(int charIndex, Texture2D portrait)
     {

@@ -21,9 +21,14 @@ public class CardConstructorManager : Singletone<CardConstructorManager>
     {
         return CharactersShadows[Indexes[n]];
     }
+    /// <summary>
+    /// The detail card "ImagenGrande" takes c's character and illustration.
+    /// </summary>
     public void mostrarVistaDetallada(Card c)
     {
-        
+        Card vistaDetallada = GameObject.Find("ImagenGrande").GetComponent<Card>();
+        vistaDetallada.index = c.index;
+        vistaDetallada.ilustracion.sprite = c.ilustracion.sprite;
     }
 
 

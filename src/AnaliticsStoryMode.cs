@@ -1,0 +1,4 @@
+public class AnaliticsStoryMode : Singletone<AnaliticsStoryMode>
+{
+    public int stage;
+}

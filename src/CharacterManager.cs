@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class CharacterManager : Singletone<CharacterManager>
+{
+    public List<Character> personajes = new List<Character>();
+}

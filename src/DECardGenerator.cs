@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DECardGenerator : MonoBehaviour
+{
+    public static bool onceController;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DragonSouls : Singletone<DragonSouls>
+{
+    public int dragonSouls;
+}
