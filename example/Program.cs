@@ -142,7 +142,8 @@ public static class Program
         GameObject.Find("Fight").GetComponent<CheckPlayerPrefs>().Close();
         Say("RewardPanel shown " + (GameObject.Find("RewardPanel") != null));
 
-        Say("round ends at difficulty " + Dificultad().dificultad + ": player 1 wins, wins again at once, then loses");
+        button.gameObject.SetActive(false);
+        Say("video button hidden; round ends at difficulty " + Dificultad().dificultad + ": player 1 wins, wins again at once, then loses");
         int before = Souls();
         UFE.EndGame(UFE.GetPlayer1(), UFE.GetPlayer2());
         Say("soulstones " + before + " -> " + Souls());

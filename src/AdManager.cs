@@ -17,7 +17,8 @@ public class AdManager : Singletone<AdManager>
     }
 
     /// <summary>
-    /// Both videos store their result; only the rewarded one raises OnVideoEnd, which pays.
+    /// endGame picks the end-game placement instead of the rewarded one; either video's end is stored
+    /// and then raises OnVideoEnd.
     /// </summary>
     public void mostrar_video(bool endGame)
     {
@@ -25,7 +26,7 @@ public class AdManager : Singletone<AdManager>
         options.resultCallback = result =>
         {
             videoState = result;
-            if (!endGame && OnVideoEnd != null) { OnVideoEnd(); }
+            if (OnVideoEnd != null) { OnVideoEnd(); }
         };
         Advertisement.Show(endGame ? endGamePlacement : rewardedPlacement, options);
     }
