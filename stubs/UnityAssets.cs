@@ -155,7 +155,8 @@ namespace UnityEngine
 
         public string error { get { Finish(); return download.IsFaulted ? download.Exception.InnerException.Message : null; } }
         public AssetBundle assetBundle { get { return new AssetBundle(download.Result); } }
-        public void LoadImageIntoTexture(Texture2D texture) { texture.LoadImage(download.Result); }
+        // As in Unity, a failed download still gives a texture: a small placeholder image.
+        public void LoadImageIntoTexture(Texture2D texture) { texture.LoadImage(error == null ? download.Result : new Texture2D(8, 8).EncodeToPNG()); }
         public void Dispose() { }
     }
 
