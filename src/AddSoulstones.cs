@@ -14,6 +14,10 @@ public class AddSoulstones : MonoBehaviour {
         PlayerPrefs.SetFloat(key_time_round_won, -20);
 	}
 	
+	void OnDestroy () {
+        UFE.OnGameEnds -= OnRoundEnds;
+	}
+
 	// Update is called once per frame
 	void Update () {
         

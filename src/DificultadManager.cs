@@ -83,7 +83,7 @@ public class DificultadManager : Singletone<DificultadManager> {
 
     /// <summary>
     /// The level gap p1Level - p2Level maps to a life pair, mirrored for negative gaps; e.g. 4 vs 7
-    /// gives a gap of -3, so 600 vs 1200. Gaps beyond 5 keep the previous values.
+    /// gives a gap of -3, so 600 vs 1200. Gaps beyond 5 count as 5.
     /// </summary>
     void calcularVidas()
     {
@@ -115,6 +115,7 @@ public class DificultadManager : Singletone<DificultadManager> {
                     vidaP2 = 600;
                     break;
                 case 5:
+                default:
                     vidaP1 = 1500;
                     vidaP2 = 500;
                     break;
@@ -142,6 +143,7 @@ public class DificultadManager : Singletone<DificultadManager> {
                     vidaP2 = 1400;
                     break;
                 case 5:
+                default:
                     vidaP1 = 500;
                     vidaP2 = 1500;
                     break;

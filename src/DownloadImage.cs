@@ -22,7 +22,7 @@ public class DownloadImage : Singletone<DownloadImage>
     /// </summary>
     void Start()
     {
-        // Under a Before screen, skipping is blocked until BeginDownload finishes a download.
+        // Under a Before screen, skipping is blocked until BeginDownload ends.
         if(transform.parent.gameObject.name.Contains("Before"))
             transform.parent.GetComponent<StoryModeTextureScreen>().skippable = false;
         imagePath = Application.persistentDataPath + "/DownloadedImages/";
@@ -103,6 +103,8 @@ public class DownloadImage : Singletone<DownloadImage>
             {
                 Singletone<AssetBundleAdapter>.instance.ChangePortraitDailyEvent(charIndex, portrait);
             }
+            if (transform.parent.gameObject.name.Contains("Before"))
+                transform.parent.GetComponent<StoryModeTextureScreen>().skippable = true;
 
             yield break;
         }
@@ -111,12 +113,20 @@ public class DownloadImage : Singletone<DownloadImage>
         ShowLoadingPanel(true); // Showing loadingPanel while waiting image
         print("Downloading...");
 
-        // Only returnImage 0, 1 or 2 leaves this loop.
+        // Only returnImage 0, 1 or 2, or a failed download, leaves this loop.
         while (true)
         {
 
             WWW www = new WWW(url[charIndex]);
             yield return www; // Waiting until our download is completed
+            // A failed download is neither saved nor handed on, so a later call fetches it again.
+            if (www.error != null)
+            {
+                ShowLoadingPanel(false);
+                if (transform.parent.gameObject.name.Contains("Before"))
+                    transform.parent.GetComponent<StoryModeTextureScreen>().skippable = true;
+                yield break;
+            }
 
             portrait = new Texture2D(4, 4, TextureFormat.RGBA32, false);
             www.LoadImageIntoTexture(portrait); // Changing our portrait(Texture2D) with the new character image
@@ -201,6 +211,8 @@ public class DownloadImage : Singletone<DownloadImage>
     IEnumerator FirstLoad(int[] imageChar)
     {
         chars = Singletone<CharacterManager>.instance.personajes;
+        unlockedChars.Clear();
+        unlockedCharsPortraits.Clear();
         for (int i = 0; i < chars.Count; i++)
         {
             if (chars[i].level >= 3)
@@ -219,6 +231,12 @@ public class DownloadImage : Singletone<DownloadImage>
 
             WWW www = new WWW(url[unlockedChars[i]]);
             yield return www; // Waiting until our download is completed
+            // A failed download ends the first load unsaved and unflagged, so the next launch repeats it.
+            if (www.error != null)
+            {
+                ShowLoadingPanel(false);
+                yield break;
+            }
 
             portrait = new Texture2D(4, 4, TextureFormat.RGBA32, false);
             www.LoadImageIntoTexture(portrait); // Changing our portrait(Texture2D) with the new character image

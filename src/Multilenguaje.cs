@@ -39,7 +39,7 @@ public class Multilenguaje : Singletone<Multilenguaje> {
 
 	/// <summary>
 	/// Reloads the saved language (default 0) and rebuilds the dictionary from the Diccionario
-	/// resource; each line is id|text|text..., one text per language.
+	/// resource; each non-empty line is id|text|text..., one text per language.
 	/// </summary>
 	void init(){
 
@@ -49,7 +49,7 @@ public class Multilenguaje : Singletone<Multilenguaje> {
 
 		TextAsset textFile = (TextAsset)Resources.Load("Diccionario");
 		string txt = textFile.ToString();
-		string[] lines = txt.Split('\n');
+		string[] lines = txt.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 
 
 		foreach (string line in lines){

@@ -87,9 +87,29 @@ public class PortraitTests : SceneTest
         Assert.Equal("Hero 1", GameObject.Find("txtName").GetComponent<Text>().text);
         Assert.Null(detail.ilustracion.sprite);
 
+        Assert.True(GameObject.Find("StoryBefore").GetComponent<StoryModeTextureScreen>().skippable);
+
         GameObject.Find("Daily Event").SetActive(false);
         download.StartCoroutine(download.BeginDownload(1, 1));
         Assert.Equal(5, detail.ilustracion.sprite.texture.width);
+    }
+
+    [Fact]
+    public void FailedDownloadsSaveNothingLeaveFirstLoadUnsetAndLetTheBeforeScreenBeSkipped()
+    {
+        string missing = "file://" + folder + "/missing.png";
+        Portraits(new[] { missing, missing }, 3, 1);
+        Engine.Run(0.5f);
+        Assert.False(PlayerPrefs.HasKey("FirstLoad"));
+
+        PlayerPrefs.SetInt("FirstLoad", 1);
+        DownloadImage download = Singletone<DownloadImage>.instance;
+        download.StartCoroutine(download.BeginDownload(1, 1));
+        Engine.Step();
+        Assert.Empty(Directory.GetFiles(Cache));
+        Assert.Null(GameObject.Find("LoadingPanel(Clone)"));
+        Assert.Null(GameObject.Find("Request/Image").GetComponent<Image>().sprite);
+        Assert.True(GameObject.Find("StoryBefore").GetComponent<StoryModeTextureScreen>().skippable);
     }
 
     static string Bundle(string folder, params (string name, byte[] data)[] assets)

@@ -49,7 +49,17 @@ public class RewardTests : SceneTest
         Assert.Equal(10, Souls);
     }
 
+    [Fact]
+    public void ADestroyedRewarderPaysNothing()
+    {
+        Fight(4);
+        Object.Destroy(GameObject.Find("Fight"));
+        UFE.EndGame(UFE.GetPlayer1(), UFE.GetPlayer2());
+        Assert.Equal(0, Souls);
+    }
+
     [Theory]
+    [InlineData(GameMode.VersusMode, 4, 0, 1, 500, 1500)]
     [InlineData(GameMode.VersusMode, 3, 0, 4, 800, 1200)]
     [InlineData(GameMode.VersusMode, 0, 0, 3, 4000, 1000)]
     [InlineData(GameMode.VersusMode, 1, 0, 5, 2200, 800)]
