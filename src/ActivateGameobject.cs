@@ -9,7 +9,7 @@ public class ActivateGameobject : MonoBehaviour
     void Start()
     {
         // Needs an object tagged IAPCanvas at start; Activate shows its first child.
-        iapCanvas = GameObject.FindGameObjectWithTag("IAPCanvas").gameObject;
+        iapCanvas = GameObject.FindGameObjectWithTag("IAPCanvas");
     }
 
     public void Activate()

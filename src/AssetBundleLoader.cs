@@ -55,8 +55,7 @@ public class AssetBundleLoader : MonoBehaviour
             {
                 if (image)
                 {
-                    Texture2D portrait = new Texture2D(0, 0);
-                    portrait = bundle.LoadAsset(AssetName[1]) as Texture2D;
+                    Texture2D portrait = bundle.LoadAsset(AssetName[1]) as Texture2D;
                     print(portrait.name);
                     Singletone<AssetBundleAdapter>.instance.ChangeCharacterPortraitWhenBuy(32, portrait);
                 }

@@ -23,9 +23,8 @@ public class ButtonVideo : MonoBehaviour {
 
     public void eventEndVideo()
     {
-        UnityEngine.Advertisements.ShowResult temp = Singletone<AdManager>.instance.get_video_state();
         // Only a finished video pays 1; failed or skipped ones give nothing.
-        switch (temp)
+        switch (Singletone<AdManager>.instance.get_video_state())
         {
             case UnityEngine.Advertisements.ShowResult.Failed:
                 break;

@@ -109,7 +109,6 @@ public class DownloadImage : Singletone<DownloadImage>
             yield break;
         }
 
-        portrait = new Texture2D(4, 4, TextureFormat.RGBA32, false);
         ShowLoadingPanel(true); // Showing loadingPanel while waiting image
         print("Downloading...");
 
@@ -224,8 +223,6 @@ public class DownloadImage : Singletone<DownloadImage>
 
         for (int i = 0; i < unlockedChars.Count; i++)
         {
-            portrait = new Texture2D(4, 4, TextureFormat.RGBA32, false);
-
             ShowLoadingPanel(true); // Showing loadingPanel while waiting image
             print("Downloading...");
 

@@ -20,8 +20,7 @@ public static class StringCAPI
                     temp.Add(i);
                 }
             }
-            int rst = UnityEngine.Random.Range(0, temp.Count);
-            return temp[rst];
+            return temp[UnityEngine.Random.Range(0, temp.Count)];
         }
         else
         {
