@@ -4,7 +4,7 @@ using UnityEngine;
 public class CheckPlayerPrefs : MonoBehaviour
 {
 
-    GameObject temp;
+    GameObject rewardPanel;
 
     void Start()
     {
@@ -12,8 +12,8 @@ public class CheckPlayerPrefs : MonoBehaviour
         // Pays 36 once per Rewarded flag and clears it; Close needs the panel found here.
         if (PlayerPrefs.GetInt("Rewarded") == 1)
         {
-            temp = GameObject.Find("CanvasGroup/Canvas/CreditsScreen(Clone)/RewardPanel");
-            temp.SetActive(true);
+            rewardPanel = GameObject.Find("CanvasGroup/Canvas/CreditsScreen(Clone)/RewardPanel");
+            rewardPanel.SetActive(true);
             Singletone<DragonSouls>.instance.dragonSouls += 36;
             PlayerPrefs.SetInt("Rewarded", 0);
         }
@@ -24,7 +24,7 @@ public class CheckPlayerPrefs : MonoBehaviour
 
     public void Close()
     {
-        temp.SetActive(false);
+        rewardPanel.SetActive(false);
     }
 
 }

@@ -68,8 +68,8 @@ public class DownloadImage : Singletone<DownloadImage>
         Texture2D[] portraits = new Texture2D[charIndex.Length];
         for (int i = 0; i < charIndex.Length; i++)
         {
-            string url = "file://" + imagePath + charIndex[i] + ".png"; //Getting url
-            WWW www = new WWW(url); // Crerating WWW for Downloading the new image for our current character
+            string fileUrl = "file://" + imagePath + charIndex[i] + ".png"; //Getting url
+            WWW www = new WWW(fileUrl); // Crerating WWW for Downloading the new image for our current character
             yield return www;       // Waiting until the download is complete
 
             // LoadImageIntoTexture resizes to the image, so 4x4 is only the starting size.
@@ -86,14 +86,13 @@ public class DownloadImage : Singletone<DownloadImage>
     /// </summary>
     public IEnumerator BeginDownload(int charIndex, int returnImage)
     {
-        // Shadows the imagePath field with the full file path.
-        string imagePath = Application.persistentDataPath + "/DownloadedImages/" + charIndex + ".png";
+        string filePath = Application.persistentDataPath + "/DownloadedImages/" + charIndex + ".png";
 
-        print(imagePath);
-        if (System.IO.File.Exists(imagePath))
+        print(filePath);
+        if (System.IO.File.Exists(filePath))
         {
             print("That character illustration already exists.");
-            portrait = LoadImage(imagePath);
+            portrait = LoadImage(filePath);
 
             if (!GameObject.Find("CardHero(Clone)"))
             {

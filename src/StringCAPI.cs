@@ -12,15 +12,15 @@ public static class StringCAPI
     {
         if(cadena.Contains(value))
         {
-            List<int> temp = new List<int>();
+            List<int> indexes = new List<int>();
             for (int i = 0; i < cadena.Length; i++)
             {
                 if (cadena[i].ToString() == value)
                 {
-                    temp.Add(i);
+                    indexes.Add(i);
                 }
             }
-            return temp[UnityEngine.Random.Range(0, temp.Count)];
+            return indexes[UnityEngine.Random.Range(0, indexes.Count)];
         }
         else
         {
