@@ -1,6 +1,6 @@
 using UnityEngine;
 public class DificultadManager : Singletone<DificultadManager> {
-    public int dificultad = 2; //0 = hardocre = solo para endGame modo vsmode, 1 = normal = solo para endgame vs mode, 2 = Dificil, 3 = Normal, 4 = Fácil
+    public int dificultad = 2; //0 = hardcore = solo para endGame modo vsmode, 1 = normal = solo para endgame vs mode, 2 = Dificil, 3 = Normal, 4 = Fácil
 
     public int p1Level;
     public int p2Level;

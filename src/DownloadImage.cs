@@ -69,7 +69,7 @@ public class DownloadImage : Singletone<DownloadImage>
         for (int i = 0; i < charIndex.Length; i++)
         {
             string fileUrl = "file://" + imagePath + charIndex[i] + ".png"; //Getting url
-            WWW www = new WWW(fileUrl); // Crerating WWW for Downloading the new image for our current character
+            WWW www = new WWW(fileUrl); // Creating WWW for Downloading the new image for our current character
             yield return www;       // Waiting until the download is complete
 
             // LoadImageIntoTexture resizes to the image, so 4x4 is only the starting size.
